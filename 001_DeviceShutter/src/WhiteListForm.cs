@@ -42,13 +42,13 @@ namespace DeviceShutter
             dia.FileName = "whitelist.json";
             if (dia.ShowDialog() == DialogResult.OK)
             {
-
+                StreamReader sr = null;
                 try
                 {
                     var ms = dia.OpenFile();
                     if (ms != null)
                     {
-                        StreamReader sr = new StreamReader(ms);
+                        sr = new StreamReader(ms);
 
                         var w = JsonConvert.DeserializeObject<List<DeviceParam>>(sr.ReadToEnd());
                         listView1.Items.Clear();
@@ -72,6 +72,7 @@ namespace DeviceShutter
                 }
                 catch
                 {
+                    if (sr != null) sr.Close();
                     listView1.Items.Clear();
                     MessageBox.Show("ファイルがホワイトリストの形式ではありません", "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }

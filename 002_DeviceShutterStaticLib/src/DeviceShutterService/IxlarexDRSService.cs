@@ -77,6 +77,7 @@ namespace DeviceShutterService
                 WXC_SERVICE_HWND,
                 devBroadcastDeviceInterfaceBuffer,
                 5);
+            Marshal.FreeHGlobal(devBroadcastDeviceInterfaceBuffer);
         }
 
         protected override void OnStop()

@@ -216,7 +216,7 @@ namespace DeviceShutterStaticLib
             stopWatch.Start();
             // start enumerate
             IntPtr hDevices = SetupDiGetClassDevs(ref guid, IntPtr.Zero, IntPtr.Zero, Native.DIGCF_PRESENT);
-            if(hDevices == System.IntPtr.Zero)
+            if(hDevices.ToInt64() == INVALID_HANDLE_VALUE)
             {
                 System.Console.WriteLine("error");
             }
@@ -275,7 +275,7 @@ namespace DeviceShutterStaticLib
             stopWatch.Stop();
             Console.WriteLine("Enumurate ms= {0}",stopWatch.ElapsedMilliseconds);
             stopWatch.Reset();
-            if (hDevices.ToInt32() != INVALID_HANDLE_VALUE)
+            if (hDevices.ToInt64() != INVALID_HANDLE_VALUE)
                 SetupDiDestroyDeviceInfoList(hDevices);
             return dpList;
         }
@@ -333,7 +333,7 @@ namespace DeviceShutterStaticLib
             }
 
             IntPtr hDevices = SetupDiGetClassDevs(ref guid, IntPtr.Zero, IntPtr.Zero, DIGCF_PROFILE);
-            if (hDevices == System.IntPtr.Zero)
+            if (hDevices.ToInt64() == INVALID_HANDLE_VALUE)
             {
                 System.Console.WriteLine("error");
             }
@@ -429,7 +429,7 @@ namespace DeviceShutterStaticLib
                 SetupDiCallClassInstaller(DIF_PROPERTYCHANGE, hDevices, ref deviceInfoData);
                 Marshal.FreeHGlobal(ptr);
             }
-            if (hDevices.ToInt32() != INVALID_HANDLE_VALUE)
+            if (hDevices.ToInt64() != INVALID_HANDLE_VALUE)
                 SetupDiDestroyDeviceInfoList(hDevices);
         }
         #endregion
