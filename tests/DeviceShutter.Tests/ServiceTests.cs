@@ -15,7 +15,7 @@ namespace DeviceShutter.Tests
     public sealed class ServiceTests : IDisposable
     {
         static readonly string ServiceExe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..",
-            "002_DeviceShutterStaticLib", "src", "DeviceShutterService", "bin",
+            "src", "DeviceShutterService", "bin",
             new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Parent.Name, "net48", "DeviceShutterService.exe");
 
         readonly StringBuilder output = new StringBuilder();
