@@ -200,14 +200,10 @@ namespace DeviceShutterStaticLib
         public static List<DeviceParam> devices()
         {
             List<DeviceParam> list = new List<DeviceParam>();
-            List<DeviceParam> list2 = devices("USB", GUID_DEVCLASS_USBSTOR);
-            list.AddRange(list2);
-            List<DeviceParam> list3 = devices("CDROM", GUID_DEVCLASS_CDROM);
-            list.AddRange(list3);
-            List<DeviceParam> list4 = devices("WPD", GUID_DEVCLASS_WPD);
-            list.AddRange(list4);
-            List<DeviceParam> list5 = devices("SD", GUID_DEVCLASS_SD);
-            list.AddRange(list5);
+            list.AddRange(devices("USB", GUID_DEVCLASS_USBSTOR));
+            list.AddRange(devices("CDROM", GUID_DEVCLASS_CDROM));
+            list.AddRange(devices("WPD", GUID_DEVCLASS_WPD));
+            list.AddRange(devices("SD", GUID_DEVCLASS_SD));
             return list;
         }
         public static List<DeviceParam> devices(string dsKind,Guid guid)
@@ -240,13 +236,12 @@ namespace DeviceShutterStaticLib
             List<DeviceParam> dpList = new List<DeviceParam>();
             for (Int32 itemIndex = 0; SetupDiEnumDeviceInfo(hDevices, itemIndex, ref deviceInfoData) != 0; itemIndex++)
             {
-                IntPtr ptrInstanceBuf = IntPtr.Zero;
                 StringBuilder deviceIDBuf = new StringBuilder(1024);
                 string deviceIDStr = string.Empty;
                 string deviceDescriptionStr = string.Empty;
-                int parentSize = 200;
+                int bufferLength = 200;
                 //https://msdn.microsoft.com/en-us/library/windows/hardware/ff538124(v=vs.85).aspx
-                if (CM_Get_Device_ID_Ex(deviceInfoData.devInst, deviceIDBuf, parentSize, 0, detailData.RemoteMachineHandle) == 0)
+                if (CM_Get_Device_ID_Ex(deviceInfoData.devInst, deviceIDBuf, bufferLength, 0, detailData.RemoteMachineHandle) == 0)
                 {
                     deviceIDStr = deviceIDBuf.ToString();
                 }
@@ -261,8 +256,8 @@ namespace DeviceShutterStaticLib
 
                 UInt32 propertyLength = 0;
                 RegistryValueKind propertyKind;
-                var check3rdProperty = CM_Get_DevNode_Registry_Property(deviceInfoData.devInst, Native.CM_DRP_DEVICEDESC, out propertyKind, null, ref propertyLength, 0);
-                Console.WriteLine("1st = {0}:{1}", check3rdProperty,propertyLength);
+                var lengthResult = CM_Get_DevNode_Registry_Property(deviceInfoData.devInst, Native.CM_DRP_DEVICEDESC, out propertyKind, null, ref propertyLength, 0);
+                Console.WriteLine("1st = {0}:{1}", lengthResult,propertyLength);
                 if (CM_Get_DevNode_Registry_Property(deviceInfoData.devInst, Native.CM_DRP_DEVICEDESC, out propertyKind, deviceIDBuf, ref propertyLength, 0) == 0)
                 {
                     deviceDescriptionStr = deviceIDBuf.ToString();
@@ -291,7 +286,6 @@ namespace DeviceShutterStaticLib
         }
         public static void changeAllDeviceDisable(List<DeviceParam> list)
         {
-            List<DeviceParam> emptyList = new List<DeviceParam>();
             RegistryLocalMachine.setValue<string>(@"usbEnable", "false");
             RegistryLocalMachine.setValue<string>(@"dvdEnable", "false");
             RegistryLocalMachine.setValue<string>(@"mediaEnable", "false");
@@ -310,25 +304,25 @@ namespace DeviceShutterStaticLib
         }
         public static void changeDeviceStatusWithGUID(string regKey,Guid guid, List<DeviceParam> whiteList)
         {
-            bool disabled = false;
+            bool classEnabled = false;
             
             string psValue = RegistryLocalMachine.getValue<string>(regKey);
 
             if (string.IsNullOrEmpty(psValue))
             {
-                disabled = true;
+                classEnabled = true;
             }
             else
             {
-                bool disableCheck = false;
-                bool checkResult = bool.TryParse(psValue, out disableCheck);
+                bool enabledValue = false;
+                bool checkResult = bool.TryParse(psValue, out enabledValue);
                 if (checkResult)
                 {
-                    disabled = disableCheck;
+                    classEnabled = enabledValue;
                 }
                 else
                 {
-                    disabled = true;
+                    classEnabled = true;
                 }
             }
 
@@ -348,11 +342,10 @@ namespace DeviceShutterStaticLib
             deviceInfoData.cbSize = Marshal.SizeOf(typeof(SP_DEVINFO_DATA));
             for (Int32 itemIndex = 0; SetupDiEnumDeviceInfo(hDevices, itemIndex, ref deviceInfoData) != 0; itemIndex++)
             {
-                IntPtr ptrInstanceBuf = IntPtr.Zero;
                 StringBuilder deviceIDBuf = new StringBuilder(1024);
                 string deviceIDStr = string.Empty;
-                int parentSize = 200;
-                if (CM_Get_Device_ID_Ex(deviceInfoData.devInst, deviceIDBuf, parentSize, 0, detailData.RemoteMachineHandle) == 0)
+                int bufferLength = 200;
+                if (CM_Get_Device_ID_Ex(deviceInfoData.devInst, deviceIDBuf, bufferLength, 0, detailData.RemoteMachineHandle) == 0)
                 {
                     deviceIDStr = deviceIDBuf.ToString();
                 }
@@ -361,7 +354,7 @@ namespace DeviceShutterStaticLib
                     logger.Info("NOT-USBSTOR:{0}", deviceIDStr);
                     continue;
                 }
-                bool pass = false;
+                bool whiteListed = false;
                 if (whiteList != null)
                 {
                     foreach (DeviceParam d in whiteList)
@@ -369,19 +362,19 @@ namespace DeviceShutterStaticLib
                         
                         if (d.DevconString.Equals(deviceIDStr))
                         {
-                            pass = true;
+                            whiteListed = true;
                             logger.Info("contain:{0}", deviceIDStr);
                         }
                     }
                 }
-                bool lastCheck = false;
-                if (pass)
+                bool enable = false;
+                if (whiteListed)
                 {
-                    lastCheck = true;
+                    enable = true;
                 }
                 else
                 {
-                    lastCheck = disabled;
+                    enable = classEnabled;
                 }
 
 
@@ -389,7 +382,7 @@ namespace DeviceShutterStaticLib
                 parameter = new SP_PROPCHANGE_PARAMS();
                 int sizeOfParam;
                 IntPtr ptr;
-                if (lastCheck)
+                if (enable)
                 {
                     parameter.ClassInstallHeader.cbSize = Marshal.SizeOf(typeof(SP_CLASSINSTALL_HEADER));
                     parameter.ClassInstallHeader.InstallFunction = DIF_PROPERTYCHANGE;
