@@ -60,8 +60,7 @@ namespace DeviceShutterService
                 DeviceShutterStaticLib.Win32.DBT_DEVTYP_DEVICEINTERFACE;
 
             // Allocate memory for the structure.
-            IntPtr devBroadcastDeviceInterfaceBuffer = default(IntPtr);
-            devBroadcastDeviceInterfaceBuffer =
+            IntPtr devBroadcastDeviceInterfaceBuffer =
                 Marshal.AllocHGlobal(devBroadcastDeviceInterfaceSize);
 
             // Copy the DEV_BROADCAST_DEVICEINTERFACE structure to
@@ -69,12 +68,10 @@ namespace DeviceShutterService
             Marshal.StructureToPtr(devBroadcastDeviceInterface,
                 devBroadcastDeviceInterfaceBuffer, true);
 
-            IntPtr WXC_SERVICE_HWND = this.ServiceHandle;
-
             // DEVICE_NOTIFY_SERVICE_HANDLE | DEVICE_NOTIFY_ALL_INTERFACE_CLASSES
             this.deviceEventHandle =
                 DeviceShutterStaticLib.Win32.RegisterDeviceNotification(
-                WXC_SERVICE_HWND,
+                this.ServiceHandle,
                 devBroadcastDeviceInterfaceBuffer,
                 5);
             Marshal.FreeHGlobal(devBroadcastDeviceInterfaceBuffer);
