@@ -34,7 +34,7 @@ namespace DeviceShutter
             this.imageList1 = new System.Windows.Forms.ImageList(this.components);
             this.btnSaveWhiteList = new System.Windows.Forms.Button();
             this.btnReadFromFile = new System.Windows.Forms.Button();
-            this.button3 = new System.Windows.Forms.Button();
+            this.btnClearList = new System.Windows.Forms.Button();
             this.lbMessage = new System.Windows.Forms.Label();
             this.notifyIcon1 = new System.Windows.Forms.NotifyIcon(this.components);
             this.SuspendLayout();
@@ -83,15 +83,15 @@ namespace DeviceShutter
             this.btnReadFromFile.UseVisualStyleBackColor = true;
             this.btnReadFromFile.Click += new System.EventHandler(this.btnReadFromFile_Click);
             // 
-            // button3
+            // btnClearList
             // 
-            this.button3.Location = new System.Drawing.Point(132, 12);
-            this.button3.Name = "button3";
-            this.button3.Size = new System.Drawing.Size(122, 23);
-            this.button3.TabIndex = 3;
-            this.button3.Text = "リストをクリア";
-            this.button3.UseVisualStyleBackColor = true;
-            this.button3.Click += new System.EventHandler(this.button3_Click);
+            this.btnClearList.Location = new System.Drawing.Point(132, 12);
+            this.btnClearList.Name = "btnClearList";
+            this.btnClearList.Size = new System.Drawing.Size(122, 23);
+            this.btnClearList.TabIndex = 3;
+            this.btnClearList.Text = "リストをクリア";
+            this.btnClearList.UseVisualStyleBackColor = true;
+            this.btnClearList.Click += new System.EventHandler(this.btnClearList_Click);
             // 
             // lbMessage
             // 
@@ -114,7 +114,7 @@ namespace DeviceShutter
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(475, 651);
             this.Controls.Add(this.lbMessage);
-            this.Controls.Add(this.button3);
+            this.Controls.Add(this.btnClearList);
             this.Controls.Add(this.btnReadFromFile);
             this.Controls.Add(this.btnSaveWhiteList);
             this.Controls.Add(this.listView1);
@@ -132,7 +132,7 @@ namespace DeviceShutter
         private System.Windows.Forms.ListView listView1;
         private System.Windows.Forms.Button btnSaveWhiteList;
         private System.Windows.Forms.Button btnReadFromFile;
-        private System.Windows.Forms.Button button3;
+        private System.Windows.Forms.Button btnClearList;
         private System.Windows.Forms.Label lbMessage;
         private System.Windows.Forms.ImageList imageList1;
         private System.Windows.Forms.NotifyIcon notifyIcon1;

@@ -93,15 +93,15 @@ namespace DeviceShutter
                     //書き込み処理
                     System.Console.WriteLine(Utils.ApplicationDataFolder);
                     System.IO.Directory.CreateDirectory(Utils.ApplicationDataFolder);
-                    List<DeviceParam> wholist = new List<DeviceParam> { };
+                    List<DeviceParam> whiteList = new List<DeviceParam> { };
                     foreach (ListViewItem lvi in listView1.Items)
                     {
                         DeviceParam item = new DeviceParam(lvi.Text, lvi.SubItems[2].Text, lvi.SubItems[3].Text);
-                        wholist.Add(item);
+                        whiteList.Add(item);
                     }
                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(Utils.WhiteListFullPath))
                     {
-                        var json = JsonConvert.SerializeObject(wholist);
+                        var json = JsonConvert.SerializeObject(whiteList);
                         sw.Write(json);
                     }
                     //ボタンの無効化
@@ -129,7 +129,7 @@ namespace DeviceShutter
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void button3_Click(object sender, EventArgs e)
+        private void btnClearList_Click(object sender, EventArgs e)
         {
             listView1.Items.Clear();
         }
@@ -190,16 +190,16 @@ namespace DeviceShutter
 
 
             System.Console.WriteLine(Utils.WhiteListFullPath);
-            List<DeviceParam> wholist = new List<DeviceParam> { };
+            List<DeviceParam> whiteList = new List<DeviceParam> { };
 
             try
             {
 
                 using (StreamReader sr = new StreamReader(Utils.WhiteListFullPath))
                 {
-                    wholist = JsonConvert.DeserializeObject<List<DeviceParam>>(sr.ReadToEnd());
+                    whiteList = JsonConvert.DeserializeObject<List<DeviceParam>>(sr.ReadToEnd());
                     listView1.Items.Clear();
-                    foreach (var w in wholist)
+                    foreach (var w in whiteList)
                     {
                         var ui = detectUIKind(w.Kind);
 

@@ -138,7 +138,7 @@ namespace DeviceShutter.Tests
 
                 form = new WhiteListForm();
                 form.Show(main);
-                Click(form, "button3", Password);
+                Click(form, "btnClearList", Password);
                 Click(form, "btnSaveWhiteList", Password);
                 Assert.Equal("[]", File.ReadAllText(Utils.WhiteListFullPath));
                 Assert.Equal("000", States(devices));
