@@ -108,7 +108,7 @@ namespace DeviceShutter
             //現在のパスワード
             var secure = makeHash(currentPassword);
 
-            //Redカウントした値と現在のパスワードが違う場合
+            //保存されたパスワードと現在のパスワードが違い、復旧パスワードでもない場合
             if ((secure != r) && (currentPassword != RESCUE_PASSWORD_PREFIX))
             {
                 return MakeErrorStatus("現在のパスワードが異なります。");
@@ -148,10 +148,10 @@ namespace DeviceShutter
 
             var newpasswordArray = newpassword.ToCharArray();
 
-            bool num, az, AZ;
+            bool num, az, symbol;
             num = false;
             az = false;
-            AZ = false;
+            symbol = false;
 
             // 半角数字、半角英字、半角記号以外の文字が含まれていないか確認
             if (!System.Text.RegularExpressions.Regex.IsMatch(newpassword, @"^[a-zA-Z0-9-=_;:!#$%&]+$"))
@@ -161,16 +161,15 @@ namespace DeviceShutter
             {
                 if ('0' <= newpasswordArray[i] && newpasswordArray[i] <= '9') num = true;
                 if ('a' <= newpasswordArray[i] && newpasswordArray[i] <= 'z') az = true;
-                if ('A' <= newpasswordArray[i] && newpasswordArray[i] <= 'Z') AZ = true;
             }
             // 記号のチェック
-            AZ = (newpassword.IndexOfAny("-=_;:!#$%&".ToCharArray()) >= 0);
+            symbol = (newpassword.IndexOfAny("-=_;:!#$%&".ToCharArray()) >= 0);
 
             if (num)
             {
                 if (az)
                 {
-                    if (AZ)
+                    if (symbol)
                     {
                         return OKStatus();
                     }
